@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Attribute marking a field as draggable.
+/// </summary>
+public class DraggablePoint : PropertyAttribute
+{
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Fires on key input; only AnyKeyDown and KeyDown are handled, the other choices never fire.
+/// </summary>
+public class OnKeyboardEvent : ActionTrigger {
+
+    public enum InputType {AnyKey, AnyKeyDown, KeyDown, Key};
+
+    /*
+     * Determina o tipo de input
+     */
+    public InputType inputType;
+
+    /*
+     * 
+     * Determina o tipo do botao a ser monitorado
+     * caso inputType seja KeyDown ou Key
+     */
+    public KeyCode keyCode;
+
+    // Update is called once per frame
+    void Update() {
+
+        switch ( inputType ) {
+            
+            case InputType.AnyKeyDown:
+                if ( Input.anyKeyDown ) {
+                    DoAction();
+                }
+            break;
+
+            case InputType.KeyDown:
+                if ( Input.GetKeyDown( keyCode ) ) {
+                    DoAction();
+                }
+            break;
+
+            default:
+            break;
+        }
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty holder for rect helpers.
+/// </summary>
+public class RectUtils
+{
+}
