@@ -64,6 +64,9 @@ public class CameraController : MonoSingleton<CameraController>
     #endregion
 
     public bool lockParallax = true;
+    // Set by CameraLock: while locked the camera holds LockPosition instead of following its target.
+    public bool IsLocked;
+    public Vector3 LockPosition;
     public Viewport viewport = new Viewport();
     public float smoothZoom = 2;
 
@@ -120,7 +123,7 @@ public class CameraController : MonoSingleton<CameraController>
     {
         if ( m_target != null )
         {
-            MoveTo( m_target.transform.position, true );
+            MoveTo( IsLocked ? LockPosition : m_target.transform.position, true );
         }
 
     }

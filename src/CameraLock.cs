@@ -8,13 +8,13 @@ public class CameraLock: MonoBehaviour
     public Vector3 LockPosition;
     public GameObject EnemiesToDefeat;
     public Door DoorToUnlock;
-    private CameraFollow MyCameraScript;
+    private CameraController MyCameraScript;
     public GameObject WayFinder;
 
     // Use this for initialization
     void Start()
     {
-        MyCameraScript = MyCamera.GetComponent<CameraFollow>();
+        MyCameraScript = MyCamera.GetComponentInParent<CameraController>();
     }
 
     // Update is called once per frame

@@ -52,7 +52,7 @@ public class Character : MonoBehaviour
     protected bool    isTurning;
 
     [Panda.Task]
-    public bool PlayAnim(string name, bool normalizedTime)
+    public bool PlayAnim(string name, bool normalizedTime = false)
     {
         // An animation already playing is left alone, so ticking this task every frame does not
         // restart it.

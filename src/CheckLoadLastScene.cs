@@ -6,7 +6,7 @@ public class CheckLoadLastScene : MonoBehaviour
 
     void Start()
     {
-        FollowObject = GetComponent<CameraFollow>().FollowTarget;
+        FollowObject = GetComponent<CameraController>().m_target;
 
         // Both flags default to 0, which leaves the target at the origin.
         int isLastLevelWarp = PlayerPrefs.GetInt("LoadLastScene", 0);

@@ -113,7 +113,7 @@ public abstract class IEnemyState : MonoBehaviour
         MyLeave();
     }
 
-    public void PlayAudio(string name, bool isLooping)
+    public void PlayAudio(string name, bool isLooping = false)
     {
     }
 }

@@ -8,7 +8,7 @@ public class S01CTScene02 : CinematicScene
 {
     public CameraController cam;
     public GameObject cameraTarget;
-    public Hitlerbot boss;
+    public Character boss;
     public GameObject bossGUI;
     
     public override IEnumerator Timeline()

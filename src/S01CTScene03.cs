@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-[RequireComponent(typeof(Triggable))]
+[RequireComponent(typeof(OnTriggerEnterEvent))]
 public class S01CTScene03 : CinematicScene
 {
     public PlayerControl player;
