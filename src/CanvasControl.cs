@@ -44,10 +44,8 @@ public class CanvasControl : MonoBehaviour
     }
     public void AtivarPause()
     {
-        // Time scale is applied from the old value before the toggle, so its effect on time lags
-        // one call or the next GerenciarPause frame.
-        Time.timeScale = IsPaused ? 0 : 1;
         IsPaused = !IsPaused;
+        Time.timeScale = IsPaused ? 0 : 1;
     }
     public void AtivarContinue()
     {
@@ -92,6 +90,8 @@ public class CanvasControl : MonoBehaviour
 
     public void GameOver()
     {
+        // Leaves the pause the continue screen set, so the fade's scaled wait can end.
+        AtivarPause();
         // Falls back to a direct load when no SceneController was found, skipping the fade.
         if (sceneController != null)
             sceneController.FadeToScene("GameOver");

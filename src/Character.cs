@@ -176,7 +176,7 @@ public class Character : MonoBehaviour
     [Panda.Task]
     protected bool IsLifeBelow(int value)
     {
-        return false;
+        return health.points < value;
     }
 
     public void ReceivedDamage()

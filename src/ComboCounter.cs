@@ -127,9 +127,7 @@ public class ComboCounter : MonoBehaviour
         else if (comboCounter <= 99)
         {
             numeros[1] = comboCounter / 10;
-            // Units digit through floats, for example 47 gives 4.7, then 0.7, then 7. Float
-            // rounding can give one less, such as 6.
-            numeros[0] = (int)(comboCounter * 0.1f % 1 * 10);
+            numeros[0] = comboCounter % 10;
 
             imagemCombo[0].sprite = spriteNumeros[numeros[0]];
             imagemCombo[1].sprite = spriteNumeros[numeros[1]];

@@ -115,5 +115,6 @@ public abstract class IEnemyState : MonoBehaviour
 
     public void PlayAudio(string name, bool isLooping = false)
     {
+        MyAudioManager.Play(name, isLooping);
     }
 }

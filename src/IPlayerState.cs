@@ -77,5 +77,6 @@ public abstract class IPlayerState : MonoBehaviour {
     protected abstract void MyLeave();
 
     public void PlayAudio(string name, bool isLooping) {
+        MyAudioManager.Play(name, isLooping);
     }
 }

@@ -31,8 +31,6 @@ public class PauseController : MonoBehaviour
                 Application.OpenURL("https://crowdfunding.example/projects/game");
                 break;
             case 3: //Voltar para o menu
-                // AtivarPause sets timeScale from the still-true IsPaused before toggling it, so
-                // time stays frozen into the title scene load.
                 Canvas.GetComponent<CanvasControl>().AtivarPause();
                 SceneManager.LoadScene("TitleScreen");
                 break;
