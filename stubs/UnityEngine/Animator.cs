@@ -35,7 +35,9 @@ namespace UnityEngine
         List<(string condition, string state)> transitions = new List<(string, string)>();
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         List<string> triggers = new List<string>();
-        State current, entry;
+        State current, entry, queued;
+        float queuedTime;
+        bool switching;
         double enteredAt;
 
         /// <summary>Host: declares a state; the first declared is entered first.</summary>
@@ -91,14 +93,22 @@ namespace UnityEngine
             length = state.length,
         };
 
+        /// <summary>A Play called from a state script while switching takes effect once the switch is done.</summary>
         void Switch(State state, float normalizedTime)
         {
+            if (switching) { queued = state; queuedTime = normalizedTime; return; }
+            switching = true;
             State old = current;
             if (old != null)
                 foreach (StateMachineBehaviour script in old.scripts) script.OnStateExit(this, Info(old), 0);
             current = state;
             enteredAt = Engine.clock - normalizedTime * state.length;
             foreach (StateMachineBehaviour script in state.scripts) script.OnStateEnter(this, Info(state), 0);
+            switching = false;
+            if (queued == null) return;
+            state = queued;
+            queued = null;
+            Switch(state, queuedTime);
         }
 
         /// <summary>The animator's step each frame: enter the first state, follow one transition, or move on from an ended state.</summary>
