@@ -152,6 +152,12 @@ public class Character : MonoBehaviour
     void Start()
     {
         health.onHit.AddListener(ReceivedDamage);        
+        isCinematic = startAsCinematic;
+    }
+
+    void Update()
+    {
+        UpdateFlash();
     }
 
     [Panda.Task]
