@@ -6,21 +6,27 @@ using Xunit;
 
 public class BossStageTests
 {
-    /// <summary>The example's stage without its henchman, then the extra objects; one frame run.</summary>
-    static void Build(System.Action extra)
+    /// <summary>A new game on the example's stage without its henchman, then the extra objects; one frame run.</summary>
+    internal static void Build(System.Action extra)
     {
         Engine.Reset();
         Stage.NewGame();
+        Room();
+        extra();
+        Engine.Step();
+    }
+
+    /// <summary>The example's stage without its henchman.</summary>
+    internal static void Room()
+    {
         Stage.Camera(new Rect(0, 0, 60, 12));
         Stage.GameMaster();
         Stage.Canvas();
         new GameObject("Respawn") { tag = "Respawn" };
         Stage.Player = Stage.BuildPlayer(Vector3.zero);
-        extra();
-        Engine.Step();
     }
 
-    static GameObject Trigger(string name, Vector3 at, params System.Type[] scripts)
+    internal static GameObject Trigger(string name, Vector3 at, params System.Type[] scripts)
     {
         var go = new GameObject(name, new[] { typeof(BoxCollider2D) }.Concat(scripts).ToArray());
         go.GetComponent<BoxCollider2D>().isTrigger = true;
@@ -134,7 +140,7 @@ public class BossStageTests
         Assert.False(bar.activeSelf);
     }
 
-    static bool? Tick(object target, string task, params object[] args) => Panda.Task.Tick(target, task, args);
+    internal static bool? Tick(object target, string task, params object[] args) => Panda.Task.Tick(target, task, args);
 
     /// <summary>Ticks the task once a frame until it ends; gives the frames it ran.</summary>
     static int Run(object target, string task, params object[] args)

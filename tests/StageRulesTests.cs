@@ -1,0 +1,133 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StageRulesTests
+{
+    /// <summary>A new game with the scenes Title (0), Hall (1) and Room (2), each the stage with its camera's
+    /// CheckLoadLastScene and its own objects; the Hall is loaded and run for one frame.</summary>
+    static void Travel(System.Action hall, System.Action room)
+    {
+        Engine.Reset();
+        Stage.NewGame();
+        foreach (string name in new[] { "Title", "Hall", "Room" }) SceneManager.AddScene(name);
+        SceneManager.sceneLoaded += (scene, mode) =>
+        {
+            if (scene.name != "Hall" && scene.name != "Room") return;
+            BossStageTests.Room();
+            GameObject.Find("Camera").AddComponent<CheckLoadLastScene>();
+            (scene.name == "Hall" ? hall : room)();
+        };
+        SceneManager.LoadScene("Hall");
+        Engine.Step();
+    }
+
+    static string Scene => SceneManager.GetActiveScene().name;
+
+    static Door Door(Vector3 at, int next, bool last = false)
+    {
+        var door = BossStageTests.Trigger("Door", at, typeof(Animator), typeof(Door)).GetComponent<Door>();
+        (door.NextSceneIndex, door.GoToLastScene) = (next, last);
+        door.InteractionAlert = Engine.Prefab(new GameObject("Alert"));
+        door.InteractionAlert.SetActive(false);
+        var a = door.GetComponent<Animator>();
+        a.AddState("Closed");
+        Stage.State(a, "Open", "Open", 1f, null, new DoorOpenAnimatorScript());
+        return door;
+    }
+
+    [Fact]
+    public void FireAtAnUnlockedDoorLoadsTheNextSceneWithLivesAndPointsAndTheLastSceneDoorPutsThePlayerBack()
+    {
+        Door door = null;
+        Travel(() => (door = Door(new Vector3(2, 0), 2)).IsLocked = true, () => Door(new Vector3(0.5f, 0), 2, true));
+        var health = Stage.Player.GetComponent<PlayerHealth>();
+        (health.Points, health.Lives) = (70, 2);
+        Play.Hold(25, horizontal: 1);
+        Play.Press("Fire1");
+        Engine.Step(30);
+        Assert.Equal("Hall", Scene);
+        door.IsLocked = false;
+        Vector3 at = Stage.Player.transform.position;
+        Play.Press("Fire1");
+        Engine.Step();
+        Assert.Equal("Room", Scene);
+        health = Stage.Player.GetComponent<PlayerHealth>();
+        Assert.Equal((70f, 2), (health.Points, health.Lives));
+        Play.Press("Fire1");
+        Engine.Step();
+        Assert.Equal("Hall", Scene);
+        Assert.Equal(at, Stage.Player.transform.position);
+    }
+
+    static Warp Warp(Vector3 at, int scene, bool last = false)
+    {
+        var warp = BossStageTests.Trigger("Warp", at, typeof(Warp)).GetComponent<Warp>();
+        (warp.SceneToWarp, warp.GoToLastScene) = (scene, last);
+        return warp;
+    }
+
+    [Fact]
+    public void StairsLiftTheWalkerAndTheWarpBackPutsHimWhereHeSteppedOnThem()
+    {
+        Travel(() =>
+        {
+            BossStageTests.Trigger("Stairs", new Vector3(3, 2), typeof(Stairs)).GetComponent<BoxCollider2D>().size = new Vector2(4, 4);
+            Warp(new Vector3(8, 0), 2);
+        }, () => Warp(Vector3.zero, 2, true));
+        Play.Hold(30, horizontal: 1);
+        Assert.True(Stage.Player.transform.position.y > 0.3f);
+        var entry = new Vector3(PlayerPrefs.GetFloat("LastPlayerStairsX"), PlayerPrefs.GetFloat("LastPlayerStairsY"));
+        Assert.InRange(entry.x, 0.5f, 0.6f);
+        Stage.Player.transform.position = new Vector3(8, 0);
+        Engine.Step();
+        Assert.Equal("Room", Scene);
+        Engine.Step(2);
+        Assert.Equal("Hall", Scene);
+        Assert.Equal(entry, Stage.Player.transform.position);
+        Assert.Equal(2, PlayerPrefs.GetInt("LastScene"));
+    }
+
+    [Fact]
+    public void FreudWarpHidesThePlayerRunsItsCinematicAndLoadsTheHallFiveSecondsLater()
+    {
+        GameObject cinematic = null;
+        Travel(() =>
+        {
+            cinematic = new GameObject("Freud", typeof(FreudCinematics));
+            cinematic.GetComponent<FreudCinematics>().speed = 2;
+            cinematic.SetActive(false);
+            BossStageTests.Trigger("FreudWarp", new Vector3(1.5f, 0), typeof(FreudWarp)).GetComponent<FreudWarp>().FreudCinematic_GO = cinematic;
+        }, null);
+        Play.Hold(20, horizontal: 1);
+        Assert.False(Stage.Player.activeSelf);
+        Assert.True(cinematic.activeSelf);
+        float x = cinematic.transform.position.x;
+        Engine.Step(50);
+        Assert.Equal(x - 2, cinematic.transform.position.x, 3);
+        Engine.Step(200);
+        Assert.Equal("3F Hall (1)", Scene);
+        Assert.Equal(1, PlayerPrefs.GetInt("LastScene"));
+    }
+
+    [Fact]
+    public void AlertSignRaisesItsAlertsAboveAndTheDoorAlertActsWhileThePlayerIsIn()
+    {
+        BossStageTests.Build(() =>
+        {
+            var sign = new GameObject("Sign", typeof(AlertSign)).GetComponent<AlertSign>();
+            sign.transform.position = new Vector3(3, 0);
+            sign.InteractionAlert = Engine.Prefab(new GameObject("Interaction"));
+            sign.DoorEnterAlert = Engine.Prefab(BossStageTests.Trigger("DoorEnter", Vector3.zero, typeof(Animator), typeof(DoorEnterBehaviour)));
+        });
+        var alert = GameObject.Find("DoorEnter(Clone)");
+        Assert.Equal(new Vector3(3, 4.5f), alert.transform.position);
+        Assert.Equal(new Vector3(3, 5), GameObject.Find("Interaction(Clone)").transform.position);
+        Stage.Player.transform.position = new Vector3(3, 4);
+        Engine.Step();
+        Assert.True(alert.GetComponent<Animator>().GetBool("Action"));
+        Stage.Player.transform.position = Vector3.zero;
+        Engine.Step();
+        Assert.False(alert.GetComponent<Animator>().GetBool("Action"));
+    }
+}
