@@ -130,4 +130,59 @@ public class StageRulesTests
         Engine.Step();
         Assert.False(alert.GetComponent<Animator>().GetBool("Action"));
     }
+
+    [Fact]
+    public void CameraLockHoldsTheCameraUntilTheEnemiesAreGoneThenUnlocksTheDoorAndTheWayFinder()
+    {
+        CameraLock camLock = null;
+        GameObject enemy = null;
+        Door door = null;
+        BossStageTests.Build(() =>
+        {
+            camLock = BossStageTests.Trigger("CameraLock", new Vector3(2, 0), typeof(CameraLock)).GetComponent<CameraLock>();
+            (camLock.MyCamera, camLock.LockPosition) = (GameObject.Find("Main Camera").GetComponent<Camera>(), new Vector3(20, 0));
+            camLock.EnemiesToDefeat = new GameObject("Enemies");
+            (enemy = Stage.Henchman(new Vector3(25, 0))).transform.SetParent(camLock.EnemiesToDefeat.transform);
+            camLock.DoorToUnlock = door = Door(new Vector3(-4, 0), 1);
+            door.IsLocked = true;
+            camLock.WayFinder = new GameObject("WayFinder", typeof(Animator), typeof(WayFinder));
+        });
+        var cam = GameObject.Find("Camera").transform;
+        Play.Hold(20, horizontal: 1);
+        Engine.Step(100);
+        Assert.Equal(20f, cam.position.x, 1);
+        Assert.True(door.IsLocked);
+        enemy.GetComponent<EnemyControl>().Kill();
+        Engine.Step(100);
+        Assert.Equal(Stage.Player.transform.position.x, cam.position.x, 1);
+        Assert.False(door.IsLocked);
+        Assert.True(camLock.WayFinder.GetComponent<Animator>().GetBool("Unlocked"));
+    }
+
+    [Fact]
+    public void EnemyCheckAndChildZeroEventActOnceTheirGroupHasNoChildren()
+    {
+        EnemyCheck check = null;
+        OnChildZeroEvent zero = null;
+        var child = new GameObject[2];
+        BossStageTests.Build(() =>
+        {
+            check = new GameObject("EnemyCheck", typeof(EnemyCheck)).GetComponent<EnemyCheck>();
+            (check.IsActive, check.EnemiesToDefeat, check.DoorToUnlock) = (true, new GameObject("Group"), Door(new Vector3(-4, 0), 1));
+            check.DoorToUnlock.IsLocked = true;
+            child[0] = Stage.Child(check.EnemiesToDefeat, "Nazi");
+            zero = new GameObject("Zero", typeof(OnChildZeroEvent)).GetComponent<OnChildZeroEvent>();
+            child[1] = Stage.Child(zero.gameObject, "Nazi");
+            var finder = new GameObject("WayFinder", typeof(Animator), typeof(WayFinder));
+            zero.customEvent.AddListener(finder.GetComponent<WayFinder>().Activate);
+        });
+        Engine.Step(5);
+        Assert.True(check.DoorToUnlock.IsLocked);
+        Assert.False(GameObject.Find("WayFinder").GetComponent<Animator>().GetBool("Unlocked"));
+        Object.Destroy(child[0]);
+        Object.Destroy(child[1]);
+        Engine.Step(2);
+        Assert.False(check.DoorToUnlock.IsLocked || check.IsActive || zero.isEnabled);
+        Assert.True(GameObject.Find("WayFinder").GetComponent<Animator>().GetBool("Unlocked"));
+    }
 }
