@@ -185,4 +185,40 @@ public class StageRulesTests
         Assert.False(check.DoorToUnlock.IsLocked || check.IsActive || zero.isEnabled);
         Assert.True(GameObject.Find("WayFinder").GetComponent<Animator>().GetBool("Unlocked"));
     }
+
+    [Fact]
+    public void CameraFollowsThePlayerInsideItsBoundKeepsItsCollidersAtTheEdgesAndParallaxMovesAgainstIt()
+    {
+        Transform layer = null;
+        BossStageTests.Build(() =>
+        {
+            GameObject.Find("Bound").GetComponent<Bound>().rect = new Rect(0, 0, 24, 12);
+            layer = new GameObject("Mountains", typeof(Parallax)).transform;
+            layer.GetComponent<Parallax>().zDepth = -1;
+        });
+        var cam = CameraController.instance;
+        Play.Hold(40, horizontal: 1);
+        Assert.InRange(cam.transform.position.x, 0.5f, Stage.Player.transform.position.x);
+        Assert.True(layer.position.x < 0);
+        Play.Hold(200, horizontal: 1);
+        Assert.Equal(12 - 5 * 16f / 9, cam.transform.position.x, 2);
+        var sides = cam.GetComponents<BoxCollider2D>();
+        Assert.Equal((5 * 16f / 9 + 0.5f, -5 * 16f / 9 - 0.5f, 10f), (sides[0].offset.x, sides[1].offset.x, sides[1].size.y));
+        Assert.True(cam.IsInsideViewport(cam.transform.position + new Vector3(8, 0), Vector3.one));
+        Assert.False(cam.IsInsideViewport(cam.transform.position + new Vector3(10, 0), Vector3.one));
+    }
+
+    [Theory]
+    [InlineData(4f, 4.6f, 4f)]
+    [InlineData(8f, 5.4f, 6f)]
+    public void CameraZoomsTowardItsSizeNoTallerThanItsBound(float size, float soon, float reached)
+    {
+        BossStageTests.Build(() => { });
+        CameraController.instance.SetOrtoSize(size);
+        Engine.Step(10);
+        Assert.Equal(soon, CameraController.instance.camera.orthographicSize, 3);
+        Engine.Step(100);
+        Assert.Equal(reached, CameraController.instance.camera.orthographicSize);
+        Assert.Equal(reached * 16f / 9, CameraController.instance.viewport.halfWidth, 3);
+    }
 }
