@@ -1,5 +1,7 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class StageRulesTests
@@ -220,5 +222,99 @@ public class StageRulesTests
         Engine.Step(100);
         Assert.Equal(reached, CameraController.instance.camera.orthographicSize);
         Assert.Equal(reached * 16f / 9, CameraController.instance.viewport.halfWidth, 3);
+    }
+
+    /// <summary>A prop hit by the player's attacks, its animator with the given states.</summary>
+    static GameObject Prop(string name, float y, params System.Type[] scripts)
+    {
+        var prop = BossStageTests.Trigger(name, new Vector3(1.2f, y), new[] { typeof(Animator) }.Concat(scripts).ToArray());
+        prop.GetComponent<Animator>().AddState("Idle");
+        return prop;
+    }
+
+    static void Punch(int times)
+    {
+        for (int i = 0; i < times; i++) { Play.Press("Fire1"); Play.Hold(15); }
+    }
+
+    [Theory]
+    [InlineData(0f, 0f)]
+    [InlineData(0.7f, 100f)]
+    public void BoxBreaksAfterFourHitsInTheLaneAndDropsOneOfItsItems(float y, float points)
+    {
+        BreakableBox box = null;
+        BossStageTests.Build(() =>
+        {
+            box = Prop("Box", y, typeof(BreakableBox)).GetComponent<BreakableBox>();
+            box.tag = "Box";
+            Stage.Child(box.gameObject, "Sprite");
+            Stage.Child(box.gameObject, "Pieces", typeof(Animator));
+            box.SpawnableObjects.Add(Engine.Prefab(new GameObject("Apple")));
+            box.SpawnableObjects.Add(Engine.Prefab(new GameObject("Meat")));
+            Stage.State(box.GetComponent<Animator>(), "Destroy", "Breaking", 1f, null);
+        });
+        Punch(3);
+        Assert.NotEqual(0f, box.Points);
+        Punch(1);
+        Assert.Equal(points, box.Points);
+        Assert.Equal(points == 0, box.GetComponent<Animator>().IsPlaying("Breaking"));
+        box.SendMessage("Destroy");
+        Engine.Step();
+        Assert.Null(GameObject.Find("Box"));
+        Assert.Single(new[] { "Apple(Clone)", "Meat(Clone)" }.Where(n => GameObject.Find(n) != null));
+    }
+
+    [Fact]
+    public void BlackboardPunchBagTeslaMachineWardrobeAndPosterReactToTheirHits()
+    {
+        PunchBagBehaviour bag = null;
+        Animator board = null, wardrobe = null, tesla = null, enemy = null;
+        GameObject sparks = null, poster = null;
+        BossStageTests.Build(() =>
+        {
+            board = Prop("Blackboard", 0, typeof(Blackboard)).GetComponent<Animator>();
+            wardrobe = Prop("Wardrobe", 0, typeof(wardrobeBehaviour)).GetComponent<Animator>();
+            bag = Prop("PunchBag", 0, typeof(PunchBagBehaviour)).GetComponent<PunchBagBehaviour>();
+            (bag.PunchBagCounter, bag.PunchBagCounter2) = (new GameObject("Counter", typeof(Text)), new GameObject("Counter2", typeof(Text)));
+            bag.TeslaMachine = new GameObject("Tesla", typeof(Animator));
+            sparks = Stage.Child(bag.TeslaMachine, "Sparks");
+            sparks.SetActive(false);
+            tesla = bag.TeslaMachine.GetComponent<Animator>();
+            tesla.AddState("Off");
+            Stage.State(tesla, "TurnOn", "TurningOn", 0.5f, "On", new TeslaMachineTurningOnBehaviour());
+            Stage.State(tesla, "TurnOff", "TurningOff", 0.5f, "Off", new TeslaMachineTurningOffBehaviour());
+            enemy = new GameObject("Reader", typeof(Animator)).GetComponent<Animator>();
+            enemy.AddState("Idle Poster");
+            poster = new GameObject("Poster", typeof(Animator), typeof(PosterBehaviour));
+            poster.GetComponent<PosterBehaviour>().enemyWithIdle = enemy.gameObject;
+        });
+        Engine.Step();
+        Assert.True(poster.GetComponent<Animator>().GetBool("StopAnim"));
+        enemy.Play("Walk");
+        Punch(1);
+        Assert.False(poster.GetComponent<Animator>().GetBool("StopAnim"));
+        Assert.True(board.GetBool("Hit") && wardrobe.GetBool("Open") && !wardrobe.GetBool("Close"));
+        Engine.Step(20);
+        Assert.True(sparks.activeSelf);
+        Punch(1);
+        Assert.True(wardrobe.GetBool("Close"));
+        Assert.Equal("2", bag.PunchBagCounter2.GetComponent<Text>().text);
+        Engine.Step(210);
+        Assert.True(sparks.activeSelf);
+        Engine.Step(40);
+        Assert.Equal("0", bag.PunchBagCounter.GetComponent<Text>().text);
+        Assert.False(sparks.activeSelf);
+    }
+
+    [Fact]
+    public void CommonAnimationActionsDisableAndDestroyTheirObject()
+    {
+        GameObject[] piece = null;
+        BossStageTests.Build(() => piece = new[] { new GameObject("A", typeof(CommonAnimationActions)), new GameObject("B", typeof(CommonAnimationActions)) });
+        piece[0].SendMessage("Disable");
+        piece[1].SendMessage("DestroySelf");
+        Engine.Step();
+        Assert.False(piece[0].activeSelf);
+        Assert.True(piece[1] == null);
     }
 }
