@@ -317,4 +317,60 @@ public class StageRulesTests
         Assert.False(piece[0].activeSelf);
         Assert.True(piece[1] == null);
     }
+
+    static GameObject At(string name, float x, float y, params System.Type[] scripts)
+    {
+        var go = new GameObject(name, scripts);
+        go.transform.position = new Vector3(x, y);
+        return go;
+    }
+
+    [Fact]
+    public void CloudsAndWindowObjectsWrapAndTheElevatorScrolls()
+    {
+        GameObject[] clouds = null;
+        Transform bird = null;
+        CenaElevator elevator = null;
+        BossStageTests.Build(() =>
+        {
+            clouds = new[] { At("Cloud", 13.9f, 3, typeof(cloudMovement)), At("Cloud", -11.9f, 4, typeof(cloudMovement)) };
+            for (int i = 0; i < 2; i++) (clouds[i].GetComponent<cloudMovement>().velocidade, clouds[i].GetComponent<cloudMovement>().direcaoX) = (5, 1 - 2 * i);
+            var window = At("Window", 5, 5, typeof(AnimatedWindow));
+            window.GetComponent<AnimatedWindow>().boundary.rect = new Rect(0, 0, 4, 2);
+            bird = Stage.Child(window, "Bird", typeof(AnimatedWidowObject)).transform;
+            bird.localPosition = new Vector3(1.9f, 0);
+            bird.GetComponent<AnimatedWidowObject>().velocity = new Vector2(1, 0);
+            elevator = new GameObject("Elevator", typeof(CenaElevator)).GetComponent<CenaElevator>();
+            (elevator.background, elevator.start) = (new GameObject("Shaft", typeof(SpriteRenderer)).GetComponent<SpriteRenderer>(), 0.1f);
+        });
+        Engine.Step(19);
+        Assert.True(clouds[0].transform.position.x < -10 && clouds[0].transform.position.y == 3);
+        Assert.True(clouds[1].transform.position.x > 10 && clouds[1].transform.position.y == 4);
+        Assert.InRange(bird.localPosition.x, -2f, -1.7f);
+        Assert.Equal(0.1f + 0.3f * 20 * 0.02f, elevator.background.material.mainTextureOffset.y, 3);
+    }
+
+    [Fact]
+    public void DrawOrderFollowsHeight()
+    {
+        GameObject high = null, low = null, title = null, combo = null, skull = null;
+        BossStageTests.Build(() =>
+        {
+            high = At("High", 0, 2.5f, typeof(SpriteRenderer), typeof(Rendering));
+            low = At("Low", 0, -1, typeof(SpriteRenderer), typeof(Rendering));
+            title = At("Title", 0, 9, typeof(Canvas), typeof(CanvasRendering));
+            title.GetComponent<CanvasRendering>().ObjectUnder = high;
+            combo = At("Combo", 0, 1, typeof(ComboRendering));
+            combo.GetComponent<ComboRendering>().OrderFromBottomToTop = new[] { low, Stage.Child(combo, "Top", typeof(SpriteRenderer)) };
+            skull = At("Skull", 3, 0.5f, typeof(SpriteRenderer), typeof(LeftSkullColisionBehaviour));
+        });
+        Engine.Step();
+        Assert.Equal(9975, high.GetComponent<SpriteRenderer>().sortingOrder);
+        Assert.Equal(9976, title.GetComponent<Canvas>().sortingOrder);
+        Assert.Equal(9991, combo.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder);
+        Assert.Equal("Collideable", skull.GetComponent<SpriteRenderer>().sortingLayerName);
+        Stage.Player.transform.position = new Vector3(0, 1);
+        Engine.Step();
+        Assert.Equal("OverColliders", skull.GetComponent<SpriteRenderer>().sortingLayerName);
+    }
 }
