@@ -170,6 +170,7 @@ namespace UnityEngine
             {
                 if (value == m_enabled) return;
                 m_enabled = value;
+                if (!value && this is Collider2D collider) Physics2D.Disabled(collider);
                 if (awoken && gameObject.activeInHierarchy && this is MonoBehaviour behaviour)
                     Engine.Call(behaviour, value ? "OnEnable" : "OnDisable");
             }

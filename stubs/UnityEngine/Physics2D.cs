@@ -110,6 +110,16 @@ namespace UnityEngine
             touching = now;
         }
 
+        /// <summary>As the engine does by default: a collider turned off ends its contacts, with their Exit messages.</summary>
+        internal static void Disabled(Collider2D collider)
+        {
+            foreach ((Collider2D a, Collider2D b) in touching.Where(p => p.Item1 == collider || p.Item2 == collider).ToList())
+            {
+                touching.Remove((a, b));
+                if (a.alive && b.alive) Dispatch(a, b, "Exit");
+            }
+        }
+
         static void Dispatch(Collider2D a, Collider2D b, string stage)
         {
             bool trigger = a.isTrigger || b.isTrigger;
