@@ -94,10 +94,11 @@ public class EnemyKnockdown : IEnemyState
                 {
                     PlayerCombat pc = collision.transform.parent.GetComponent<PlayerCombat>(); 
                     Origin = collision.transform.parent.position;
-                    // Combo hits build up toward a knockdown, Air and Speed hits knock down at
-                    // once, and other attack types do nothing here.
+                    // Ground combo hits build up toward a knockdown, Air and Speed hits knock
+                    // down at once, and other attack types do nothing here.
                     switch (pc.MyAttack)
                     {
+                        case AttackStates.Ground:
                         case AttackStates.Combo:
                             WasHitWithCombo();
                             break;
