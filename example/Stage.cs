@@ -117,6 +117,8 @@ public static class Stage
         State(animator, "WasHit", "Hit", 0.3f, "Idle");
         State(animator, "Knockback", "Knockdown", 0.8f, "StandUp", new PlayerKnockdownAnimatorScript());
         animator.AddState("StandUp", 0.4f, "Idle", new PlayerStandUpAnimatorScript());
+        animator.AddState("BodySlam", 0.3f, "Idle", new PlayerBodySlamAnimatorScript());
+        animator.AddTransition("Attacked", "BodySlam", "Run");
         State(animator, "Attacked", "Attack", 0.25f, "Idle", new PlayerAttackAnimatorScript());
         State(animator, "Jump", "Jump", 0.6f, "Idle", new Clip { EventAtEnd = "Land" });
         State(animator, "SpecialAttack", "SpecialRunning", 0.5f, "SpecialBreak", new PlayerSpecialRunningAnimatorScript());
@@ -124,7 +126,9 @@ public static class Stage
         State(animator, "Break", "RunningBreak", 0.3f, "Idle", new PlayerRunningBreakAnimatorScript());
         State(animator, "Taunted", "Taunt", 1f, "Idle");
         State(animator, "Bored", "Bored", 1f, "Idle");
-        State(animator, "IsRunning", "Run", 0.5f, "Idle", new PlayerRunAnimatorScript());
+        animator.AddState("Run", 0.5f, "Idle", new PlayerRunAnimatorScript());
+        animator.AddTransition("IsRunning", "Run", "Idle");
+        animator.AddTransition("IsRunning", "Run", "Walk");
         State(animator, "IsWalking", "Walk", 0.5f, "Idle", new PlayerWalkAnimatorScript());
         return player;
     }

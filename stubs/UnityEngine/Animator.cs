@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's Animator and StateMachineBehaviour. It keeps parameters and the
 // current state, whose normalized time runs with scaled time. No controller assets: the host declares
 // states (with their length, the state that follows when one ends, and the state scripts bound to
-// them) and which state a trigger or a true bool leads to. Without that, parameters are only kept.
+// them) and which state a trigger or a true bool leads to, from any state or from a named one.
+// Without that, parameters are only kept.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -32,7 +33,7 @@ namespace UnityEngine
         }
 
         Dictionary<string, State> states = new Dictionary<string, State>();
-        List<(string condition, string state)> transitions = new List<(string, string)>();
+        List<(string condition, string state, string from)> transitions = new List<(string, string, string)>();
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         List<string> triggers = new List<string>();
         State current, entry;
@@ -45,8 +46,8 @@ namespace UnityEngine
             if (entry == null) entry = states[name];
         }
 
-        /// <summary>Host: a set trigger, or a bool turned true, of this name leads to the state.</summary>
-        public void AddTransition(string condition, string state) => transitions.Add((condition, state));
+        /// <summary>Host: a set trigger, or a bool turned true, of this name leads to the state, from any state or only from the one named.</summary>
+        public void AddTransition(string condition, string state, string from = null) => transitions.Add((condition, state, from));
 
         public void SetBool(string name, bool value) => parameters[name] = value;
         /// <summary>True for a bool set true, or a trigger set and not yet used, as in the engine.</summary>
@@ -109,9 +110,9 @@ namespace UnityEngine
                 if (entry != null) Switch(entry, 0f);
                 return;
             }
-            foreach ((string condition, string target) in transitions)
+            foreach ((string condition, string target, string from) in transitions)
             {
-                if (triggers.Remove(condition) || (GetBool(condition) && current.name != target))
+                if ((from == null || from == current.name) && (triggers.Remove(condition) || (GetBool(condition) && current.name != target)))
                 {
                     Play(target, 0, 0f);
                     return;
