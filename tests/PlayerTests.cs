@@ -118,6 +118,7 @@ public class PlayerTests
         StageWithEnemyAt(1.5f);
         var combat = Get<PlayerCombat>();
         var enemy = Stage.Enemy.GetComponent<EnemyHealth>();
+        Stage.Enemy.GetComponent<EnemyKnockdown>().ComboHitsToKnockdown = combat.MaxMoves + 1;
         Play.Press("Fire1");
         Engine.Step(3);
         Assert.Equal(100 - combat.ComboDamage, enemy.Points);
