@@ -86,8 +86,9 @@ namespace UnityEngine
             return x.min.x < y.max.x && y.min.x < x.max.x && x.min.y < y.max.y && y.min.y < x.max.y;
         }
 
-        /// <summary>One step: bodies move by their velocity, then every pair of colliders that starts, keeps or
-        /// stops touching raises its Enter, Stay or Exit message, trigger or collision.</summary>
+        /// <summary>One step: bodies move by their velocity, then every pair of colliders on two bodies, or on one
+        /// body and none, that starts, keeps or stops touching raises its Enter, Stay or Exit message, trigger or
+        /// collision.</summary>
         internal static void Simulate(float deltaTime)
         {
             foreach (Rigidbody2D body in Engine.Live().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Rigidbody2D>()))
@@ -99,8 +100,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D body = a.attachedRigidbody;
-                    if ((body != null && body == b.attachedRigidbody) || ignored.Contains((a, b)) || !Overlap(a, b)) continue;
+                    Rigidbody2D body = a.attachedRigidbody, otherBody = b.attachedRigidbody;
+                    if (body == otherBody || ignored.Contains((a, b)) || !Overlap(a, b)) continue;
                     now.Add((a, b));
                     string stage = touching.Contains((a, b)) || touching.Contains((b, a)) ? "Stay" : "Enter";
                     Dispatch(a, b, stage);
