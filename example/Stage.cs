@@ -15,12 +15,18 @@ public static class Stage
 
     public static void Build()
     {
+        Room();
+        Enemy = Henchman(new Vector3(8, 0));
+    }
+
+    /// <summary>The stage without its henchman: camera, Game Master, GUI canvas, a respawn point and the player.</summary>
+    public static void Room()
+    {
         Camera(new Rect(0, 0, 60, 12));
         GameMaster();
         Canvas();
         new GameObject("Respawn") { tag = "Respawn" };
         Player = BuildPlayer(new Vector3(0, 0));
-        Enemy = Henchman(new Vector3(8, 0));
     }
 
     public static CameraController Camera(Rect bound)

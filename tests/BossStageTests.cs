@@ -11,19 +11,9 @@ public class BossStageTests
     {
         Engine.Reset();
         Stage.NewGame();
-        Room();
+        Stage.Room();
         extra();
         Engine.Step();
-    }
-
-    /// <summary>The example's stage without its henchman.</summary>
-    internal static void Room()
-    {
-        Stage.Camera(new Rect(0, 0, 60, 12));
-        Stage.GameMaster();
-        Stage.Canvas();
-        new GameObject("Respawn") { tag = "Respawn" };
-        Stage.Player = Stage.BuildPlayer(Vector3.zero);
     }
 
     internal static GameObject Trigger(string name, Vector3 at, params System.Type[] scripts)

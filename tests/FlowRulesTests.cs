@@ -18,7 +18,7 @@ public class FlowRulesTests
         LilPhillip phillip = null;
         Scenes.Run(s =>
         {
-            Scenes.Level();
+            Stage.Room();
             phillip = new GameObject("LilPhillip", typeof(Animator)).AddComponent<LilPhillip>();
             phillip.Player = Stage.Player.GetComponent<PlayerControl>();
             phillip.animacaoProvocacao = "Provocar";
@@ -54,7 +54,7 @@ public class FlowRulesTests
         CraneNazi crane = null;
         Scenes.Run(s =>
         {
-            Scenes.Level();
+            Stage.Room();
             crane = new GameObject("Crane", typeof(Animator), typeof(BoxCollider2D)).AddComponent<CraneNazi>();
             crane.transform.position = new Vector3(1.5f, 0);
             crane.triggerCollider = crane.GetComponent<BoxCollider2D>();
@@ -97,7 +97,7 @@ public class FlowRulesTests
         GameObject child = null;
         Scenes.Run(s =>
         {
-            Scenes.Level();
+            Stage.Room();
             var key = Trigger<OnKeyboardEvent>("key");
             key.inputType = OnKeyboardEvent.InputType.KeyDown;
             key.keyCode = KeyCode.Z;
@@ -155,7 +155,7 @@ public class FlowRulesTests
         Scenes.Run(s =>
         {
             PlayerPrefsManager.SET_VIDASPLAYER(1);
-            Scenes.Level();
+            Stage.Room();
             Stage.Player.GetComponent<PlayerHealth>().DangerRoom = true;
             room = new GameObject("DangerRoomMode").AddComponent<KillCount>();
             room.counterGame = Stage.Child(room.gameObject, "Kills", typeof(Text)).GetComponent<Text>();

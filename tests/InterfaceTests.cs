@@ -19,16 +19,6 @@ public static class Scenes
         SceneManager.LoadScene(scenes[0]);
         Engine.Step();
     }
-
-    /// <summary>The example's stage without its henchman.</summary>
-    public static void Level()
-    {
-        Stage.Camera(new Rect(0, 0, 60, 12));
-        Stage.GameMaster();
-        Stage.Canvas();
-        new GameObject("Respawn") { tag = "Respawn" };
-        Stage.Player = Stage.BuildPlayer(Vector3.zero);
-    }
 }
 
 /// <summary>Jobs 24-26: HUD, pause, menus.</summary>
@@ -184,7 +174,7 @@ public class InterfaceTests
     [Fact]
     public void PauseStopsTimeAndShowsThePauseScreenAgainResumes()
     {
-        Scenes.Run(s => Scenes.Level(), "Stage");
+        Scenes.Run(s => Stage.Room(), "Stage");
         var control = GameObject.Find("GUICanvas").GetComponent<CanvasControl>();
         Play.Press("Pause");
         Play.Hold(10, horizontal: 1);
@@ -202,7 +192,7 @@ public class InterfaceTests
     [Fact]
     public void PauseMenuResumesPrintsTheLinksAndGoesBackToTheTitleWithTimeRunning()
     {
-        Scenes.Run(s => { if (s == "Stage") Scenes.Level(); else if (s == "TitleScreen") Title(); }, "Stage", "TitleScreen", "Home");
+        Scenes.Run(s => { if (s == "Stage") Stage.Room(); else if (s == "TitleScreen") Title(); }, "Stage", "TitleScreen", "Home");
         var pause = GameObject.Find("GUICanvas").GetComponent<CanvasControl>().pauseScreen;
         Play.Press("Pause");
         pause.GetComponent<PauseController>().action(0);
@@ -261,7 +251,7 @@ public class InterfaceTests
         PlayerPrefsManager.SET_LIFEPLAYER(20);
         PlayerPrefsManager.SET_ScienceBar(0.5f);
         Stage.NewGame();
-        SceneManager.sceneLoaded += (s, m) => Scenes.Level();
+        SceneManager.sceneLoaded += (s, m) => Stage.Room();
         SceneManager.LoadScene("Stage");
         Engine.Step();
         var health = Stage.Player.GetComponent<PlayerHealth>();

@@ -16,7 +16,7 @@ public class StageRulesTests
         SceneManager.sceneLoaded += (scene, mode) =>
         {
             if (scene.name != "Hall" && scene.name != "Room") return;
-            BossStageTests.Room();
+            Stage.Room();
             GameObject.Find("Camera").AddComponent<CheckLoadLastScene>();
             (scene.name == "Hall" ? hall : room)();
         };
