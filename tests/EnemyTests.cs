@@ -130,7 +130,7 @@ public class EnemyTests
             march.PointA = new Vector3(10, 0); march.PointB = new Vector3(7, 0);
         });
         float far = 0, near = 99;
-        for (int i = 0; i < 120; i++) { Engine.Step(); far = Mathf.Max(far, X(Stage.Enemy)); near = Mathf.Min(near, X(Stage.Enemy)); }
+        for (int i = 0; i < 120; i++) { Engine.Step(); far = System.Math.Max(far, X(Stage.Enemy)); near = System.Math.Min(near, X(Stage.Enemy)); }
         Assert.InRange(far, 9.7f, 10f);
         Assert.InRange(near, 7f, 7.3f);
         Engine.Step(20);

@@ -54,8 +54,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         /// <summary>Builds an object in the running scene; a RectTransform among the types replaces the Transform.</summary>
         public GameObject(string name, params Type[] components)
         {
@@ -124,8 +122,6 @@ namespace UnityEngine
             return default;
         }
 
-        public bool CompareTag(string tag) => this.tag == tag;
-
         /// <summary>Calls the named method on every script of this object, as an animation event does.</summary>
         public void SendMessage(string methodName, object value = null)
         {
@@ -154,7 +150,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => m_go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => m_go.GetComponentInParent<T>();
-        public bool CompareTag(string tag) => m_go.CompareTag(tag);
         public void SendMessage(string methodName, object value = null) => m_go.SendMessage(methodName, value);
     }
 
@@ -175,8 +170,6 @@ namespace UnityEngine
                     Engine.Call(behaviour, value ? "OnEnable" : "OnDisable");
             }
         }
-
-        public bool isActiveAndEnabled => m_enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -267,10 +260,7 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
     }
 
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() => new T();
-    }
+    public class ScriptableObject : Object { }
 
     public class YieldInstruction { }
 

@@ -47,7 +47,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
@@ -130,7 +129,7 @@ namespace UnityEngine
 
         static void Send(Collider2D self, Collider2D other, bool trigger, string stage)
         {
-            object argument = trigger ? (object)other : new Collision2D { collider = other, otherCollider = self };
+            object argument = trigger ? (object)other : new Collision2D { collider = other };
             string message = (trigger ? "OnTrigger" : "OnCollision") + stage + "2D";
             var receivers = new List<GameObject> { self.gameObject };
             Rigidbody2D body = self.attachedRigidbody;

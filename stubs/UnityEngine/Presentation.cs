@@ -24,7 +24,6 @@ namespace UnityEngine
     {
         Material m_material;
 
-        public bool enabled = true;
         public int sortingOrder;
         public string sortingLayerName = "Default";
         public Material material { get => m_material ?? (m_material = new Material()); set => m_material = value; }
@@ -95,7 +94,6 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveListener(UnityAction call) => listeners.Remove(call);
 
         public void Invoke()
         {
