@@ -142,16 +142,7 @@ public static class Stage
     /// <summary>A henchman: chases the player it sees, punches in reach, is knocked down and dies.</summary>
     public static GameObject Henchman(Vector3 position)
     {
-        var enemy = new GameObject("Henchman", typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource)) { tag = "Enemy" };
-        enemy.layer = LayerMask.NameToLayer("Enemy");
-        enemy.transform.position = position;
-        Child(enemy, "Sprite", typeof(SpriteRenderer));
-        var attackBox = Child(enemy, "AttackBox", typeof(BoxCollider2D), typeof(Animator));
-        attackBox.tag = "EnemyAttack";
-        attackBox.transform.localPosition = new Vector3(0.6f, 0);
-        attackBox.GetComponent<BoxCollider2D>().isTrigger = true;
-        attackBox.GetComponent<BoxCollider2D>().enabled = false;
-        enemy.AddComponent<AudioManager>();
+        var enemy = EnemyBody("Henchman", position);
         enemy.AddComponent<EnemyControl>();
         enemy.AddComponent<EnemyHealth>();
         enemy.AddComponent<EnemyIdle>();
@@ -170,6 +161,22 @@ public static class Stage
         State(animator, "Surprises", "Surprised", 0.5f, "Idle", new EnemyHitAnimatorScript());
         State(animator, "Attack", "LightPunch", 0.4f, "Idle", new EnemyNaziLightPunchAnimatorScript(), new Clip { ChildToEnable = 1 });
         State(animator, "Combo", "HeavyPunch", 0.4f, "Idle", new EnemyNaziHeavyPunchAnimatorScript(), new Clip { ChildToEnable = 1 });
+        return enemy;
+    }
+
+    /// <summary>An enemy's body as the enemy scripts index it: the sprite first, the attack box (off) second.</summary>
+    public static GameObject EnemyBody(string name, Vector3 position)
+    {
+        var enemy = new GameObject(name, typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource)) { tag = "Enemy" };
+        enemy.layer = LayerMask.NameToLayer("Enemy");
+        enemy.transform.position = position;
+        Child(enemy, "Sprite", typeof(SpriteRenderer));
+        var attackBox = Child(enemy, "AttackBox", typeof(BoxCollider2D), typeof(Animator));
+        attackBox.tag = "EnemyAttack";
+        attackBox.transform.localPosition = new Vector3(0.6f, 0);
+        attackBox.GetComponent<BoxCollider2D>().isTrigger = true;
+        attackBox.GetComponent<BoxCollider2D>().enabled = false;
+        enemy.AddComponent<AudioManager>();
         return enemy;
     }
 

@@ -27,15 +27,7 @@ public class BossStageTests
     /// <summary>The boss prefab: sprite first, attack box second, its states bound to its animator scripts.</summary>
     static GameObject Boss()
     {
-        var boss = new GameObject("Schwazernazzi", typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(AudioSource)) { tag = "Enemy" };
-        boss.layer = LayerMask.NameToLayer("Enemy");
-        Stage.Child(boss, "Sprite", typeof(SpriteRenderer));
-        var box = Stage.Child(boss, "AttackBox", typeof(BoxCollider2D));
-        box.tag = "EnemyAttack";
-        box.transform.localPosition = new Vector3(0.6f, 0);
-        box.GetComponent<BoxCollider2D>().isTrigger = true;
-        box.GetComponent<BoxCollider2D>().enabled = false;
-        boss.AddComponent<AudioManager>();
+        var boss = Stage.EnemyBody("Schwazernazzi", Vector3.zero);
         boss.AddComponent<EnemyControl>();
         boss.AddComponent<EnemyHealth>().Points = 300;
         boss.AddComponent<EnemyIdle>();
