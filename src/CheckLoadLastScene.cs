@@ -15,8 +15,7 @@ public class CheckLoadLastScene : MonoBehaviour
         float x = 0;
         float y = 0;
 
-        // The stairs flag wins over the plain flag and is cleared after use; LoadLastScene is left
-        // as it is.
+        // The stairs flag wins over the plain flag; each is cleared after use.
         if (isLastLevelWarpFromStairs > 0)
         {
             x = PlayerPrefs.GetFloat("LastPlayerStairsX");
@@ -27,6 +26,7 @@ public class CheckLoadLastScene : MonoBehaviour
         {
             x = PlayerPrefs.GetFloat("LastPlayerX");
             y = PlayerPrefs.GetFloat("LastPlayerY");
+            PlayerPrefs.SetInt("LoadLastScene", 0);
         }
 
         // Moves the camera's follow target, so the camera should pick up the position.

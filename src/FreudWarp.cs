@@ -6,6 +6,7 @@ public class FreudWarp : MonoBehaviour
     public GameObject FreudCinematic_GO;
     public bool GoToLastScene;
     public int SceneToWarp;
+    int sceneId;
     // Start is called before the first frame update
     void Start()
     {
@@ -20,9 +21,7 @@ public class FreudWarp : MonoBehaviour
 
     public void LoadScene()
     {
-        // The scene is loaded by name, so SceneToWarp and the LastScene lookup never decide which
-        // scene loads.
-        SceneManager.LoadScene("3F Hall (1)");
+        SceneManager.LoadScene(sceneId);
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -36,7 +35,7 @@ public class FreudWarp : MonoBehaviour
             GameObject playerGO = collision.gameObject;
             playerGO.SetActive(false);
 
-            int sceneId = SceneToWarp;
+            sceneId = SceneToWarp;
 
             if (GoToLastScene) 
             {

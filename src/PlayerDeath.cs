@@ -26,6 +26,7 @@ public class PlayerDeath : IPlayerState {
         // Health refills on entering Death, which also keeps MyCheckState from re-triggering the
         // death.
         MyHealth.Points = 100f;
+        MyHealth.AtualizarLife(MyHealth.Points);
         MyHealth.Faces();
     }
 

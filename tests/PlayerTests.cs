@@ -277,6 +277,7 @@ public class PlayerTests
         Assert.Equal(5, P.transform.position.x);
         Assert.Equal(PlayerStates.Idle, Get<PlayerControl>().State);
         Assert.True(Get<PlayerControl>().CanMove);
+        Assert.Equal(100f, PlayerPrefsManager.GET_LIFEPLAYER());
     }
 
     /// <summary>No lives left: the continue screen pauses; Continue or Game Over, as its buttons call them.</summary>

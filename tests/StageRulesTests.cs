@@ -39,10 +39,14 @@ public class StageRulesTests
     }
 
     [Fact]
-    public void FireAtAnUnlockedDoorLoadsTheNextSceneWithLivesAndPointsAndTheLastSceneDoorPutsThePlayerBack()
+    public void FireAtAnUnlockedDoorLoadsTheNextSceneWithLivesAndPointsAndTheLastSceneDoorPutsThePlayerBackOnce()
     {
         Door door = null;
-        Travel(() => (door = Door(new Vector3(2, 0), 2)).IsLocked = true, () => Door(new Vector3(0.5f, 0), 2, true));
+        Travel(() =>
+        {
+            (door = Door(new Vector3(2, 0), 2)).IsLocked = true;
+            Warp(new Vector3(6, 0), 2);
+        }, () => Door(new Vector3(0.5f, 0), 2, true));
         var health = Stage.Player.GetComponent<PlayerHealth>();
         (health.Points, health.Lives) = (70, 2);
         Play.Hold(25, horizontal: 1);
@@ -60,6 +64,10 @@ public class StageRulesTests
         Engine.Step();
         Assert.Equal("Hall", Scene);
         Assert.Equal(at, Stage.Player.transform.position);
+        Stage.Player.transform.position = new Vector3(6, 0);
+        Engine.Step(2);
+        Assert.Equal("Room", Scene);
+        Assert.Equal(Vector3.zero, Stage.Player.transform.position);
     }
 
     static Warp Warp(Vector3 at, int scene, bool last = false)
@@ -91,7 +99,7 @@ public class StageRulesTests
     }
 
     [Fact]
-    public void FreudWarpHidesThePlayerRunsItsCinematicAndLoadsTheHallFiveSecondsLater()
+    public void FreudWarpHidesThePlayerRunsItsCinematicAndLoadsItsSceneFiveSecondsLater()
     {
         GameObject cinematic = null;
         Travel(() =>
@@ -99,8 +107,9 @@ public class StageRulesTests
             cinematic = new GameObject("Freud", typeof(FreudCinematics));
             cinematic.GetComponent<FreudCinematics>().speed = 2;
             cinematic.SetActive(false);
-            BossStageTests.Trigger("FreudWarp", new Vector3(1.5f, 0), typeof(FreudWarp)).GetComponent<FreudWarp>().FreudCinematic_GO = cinematic;
-        }, null);
+            var warp = BossStageTests.Trigger("FreudWarp", new Vector3(1.5f, 0), typeof(FreudWarp)).GetComponent<FreudWarp>();
+            (warp.FreudCinematic_GO, warp.SceneToWarp) = (cinematic, 2);
+        }, () => { });
         Play.Hold(20, horizontal: 1);
         Assert.False(Stage.Player.activeSelf);
         Assert.True(cinematic.activeSelf);
@@ -108,7 +117,7 @@ public class StageRulesTests
         Engine.Step(50);
         Assert.Equal(x - 2, cinematic.transform.position.x, 3);
         Engine.Step(200);
-        Assert.Equal("3F Hall (1)", Scene);
+        Assert.Equal("Room", Scene);
         Assert.Equal(1, PlayerPrefs.GetInt("LastScene"));
     }
 
