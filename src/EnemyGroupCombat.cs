@@ -102,6 +102,9 @@ public class EnemyGroupCombat : IEnemyGroupState
         //Se o número de atacantes no momento for menor que o número limite estabelecido
         if(GroupCounter < GroupSize)
         {
+            //Vagas restantes no grupo de combate
+            int PlacesLeft = GroupSize - GroupCounter;
+
             //Para cada inimigo do grupo, ou seja, dos filhos da malha enquanto o alvo não estiver sido encontrado
             foreach (Transform child in transform)
             {
@@ -127,12 +130,12 @@ public class EnemyGroupCombat : IEnemyGroupState
                         child.GetComponent<EnemyChase>().ChaseAim = CombatAim;
                     }
 
-                    //Diminui o contador de quantos combatentes estão correndo ou lutando
-                    GroupCounter--;
+                    //Diminui o número de vagas restantes
+                    PlacesLeft--;
                 }
 
-                //Se o contador chegou a zero
-                if (GroupCounter <= 0)
+                //Se não restam vagas
+                if (PlacesLeft <= 0)
                 {
                     //Break nesse loop
                     break;

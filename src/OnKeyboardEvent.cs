@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Fires on key input; only AnyKeyDown and KeyDown are handled, the other choices never fire.
-/// </summary>
 public class OnKeyboardEvent : ActionTrigger {
 
     public enum InputType {AnyKey, AnyKeyDown, KeyDown, Key};
@@ -24,6 +21,12 @@ public class OnKeyboardEvent : ActionTrigger {
 
         switch ( inputType ) {
             
+            case InputType.AnyKey:
+                if ( Input.anyKey ) {
+                    DoAction();
+                }
+            break;
+
             case InputType.AnyKeyDown:
                 if ( Input.anyKeyDown ) {
                     DoAction();
@@ -32,6 +35,12 @@ public class OnKeyboardEvent : ActionTrigger {
 
             case InputType.KeyDown:
                 if ( Input.GetKeyDown( keyCode ) ) {
+                    DoAction();
+                }
+            break;
+
+            case InputType.Key:
+                if ( Input.GetKey( keyCode ) ) {
                     DoAction();
                 }
             break;

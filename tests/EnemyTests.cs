@@ -29,14 +29,14 @@ public class EnemyTests
 
     static void Punch() { Play.Press("Fire1"); Engine.Step(15); }
 
-    /// <summary>Three henchmen that chase in group, at 5, 7 and 9 right of the player; the stage's henchman is taken away.</summary>
-    static GameObject[] Group(int size)
+    /// <summary>Henchmen that chase in group, at 5, 7, 9... right of the player; the stage's henchman is taken away.</summary>
+    static GameObject[] Group(int size, int count = 3)
     {
         UnityEngine.Object.Destroy(Stage.Enemy);
         var group = new GameObject("Group", typeof(EnemyGroupControl), typeof(EnemyGroupIdle), typeof(EnemyGroupCombat));
         group.GetComponent<EnemyGroupCombat>().CombatGroupSize = size;
-        var all = new GameObject[3];
-        for (int i = 0; i < 3; i++)
+        var all = new GameObject[count];
+        for (int i = 0; i < count; i++)
         {
             all[i] = Stage.Henchman(new Vector3(5 + 2 * i, 0));
             all[i].transform.SetParent(group.transform);
@@ -257,13 +257,25 @@ public class EnemyTests
         Assert.Equal(2, Fighting(members));
     }
 
-    [Theory]
-    [InlineData(1)]
-    [InlineData(3)]
-    public void GroupNeverSendsMoreThanCombatGroupSize(int size)
+    [Fact]
+    public void GroupSendsTheNextPastAFirstMemberWhoIsDying()
     {
         GameObject[] members = null;
-        Load(() => members = Group(size));
+        Load(() => members = Group(1));
+        Engine.Step(5);
+        members[0].GetComponent<EnemyControl>().Damage(100, Stage.Player.transform.position);
+        Engine.Step(5);
+        Assert.Equal(EnemyStates.Death, State(members[0]));
+        Assert.Equal(1, Fighting(members));
+    }
+
+    [Theory]
+    [InlineData(1, 3)]
+    [InlineData(3, 5)]
+    public void GroupNeverSendsMoreThanCombatGroupSize(int size, int count)
+    {
+        GameObject[] members = null;
+        Load(() => members = Group(size, count));
         for (int i = 0; i < 100; i++) { Engine.Step(); Assert.True(Fighting(members) <= size); }
         Assert.Equal(size, Fighting(members));
     }

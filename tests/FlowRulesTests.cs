@@ -102,6 +102,9 @@ public class FlowRulesTests
             key.inputType = OnKeyboardEvent.InputType.KeyDown;
             key.keyCode = KeyCode.Z;
             Trigger<OnKeyboardEvent>("anyKey");
+            var held = Trigger<OnKeyboardEvent>("heldKey");
+            held.inputType = OnKeyboardEvent.InputType.Key;
+            held.keyCode = KeyCode.Z;
             Trigger<OnTriggerEnterEvent>("enter", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>().isTrigger = true;
             var wait = Trigger<OnWaitSecondsEvent>("wait");
             wait.delay = 0.5f;
@@ -116,14 +119,14 @@ public class FlowRulesTests
         }, "Stage");
         Assert.Equal(1, fired["enter"]);
         Engine.Step(23);
-        Assert.Equal(0, fired["wait"]);
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { fired["wait"], fired["anyKey"], fired["heldKey"] });
         Engine.Step(2);
         for (int i = 0; i < 2; i++) { Play.Press("Z"); Play.Hold(2); }
         video.Stop();
         Object.Destroy(child);
         Engine.Step(5);
-        Assert.Equal(new[] { 0, 0 }, new[] { fired["anyKey"], fired["disabledWait"] });
-        Assert.All(new[] { "key", "enter", "wait", "video", "children" }, name => Assert.Equal(1, fired[name]));
+        Assert.Equal(0, fired["disabledWait"]);
+        Assert.All(new[] { "key", "anyKey", "heldKey", "enter", "wait", "video", "children" }, name => Assert.Equal(1, fired[name]));
     }
 
     [Theory]

@@ -370,6 +370,7 @@ namespace UnityEngine
         public static bool GetButtonDown(string buttonName) => held.Contains(buttonName) && !heldBefore.Contains(buttonName);
         public static bool GetKeyDown(KeyCode key) => GetButtonDown(key.ToString());
         public static bool GetKey(KeyCode key) => held.Contains(key.ToString());
+        public static bool anyKey => held.Count > 0;
         public static bool anyKeyDown => held.Any(h => !heldBefore.Contains(h));
 
         internal static void EndFrame()
