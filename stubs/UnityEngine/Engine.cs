@@ -31,7 +31,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects) g.destroyed = true;
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); timers.Clear(); doomed.Clear();
-            clock = 0; frameCount = 0;
+            clock = 0; frameCount = 0; inFrame = false;
             Time.timeScale = 1f;
             Time.deltaTime = 0f;
             Input.Clear();
