@@ -35,10 +35,9 @@ public class BreakableBox : MonoBehaviour
 
     public void Spawnner()
     {
-        // Float range with an exclusive top, cast down; example: 3 items give 0 to 2.999, so index
-        // 0, 1 or 2.
-        float randomNumber = Random.Range(0f, SpawnableObjects.Count);
-        Instantiate(SpawnableObjects[(int)randomNumber], this.transform.position, Quaternion.identity, this.transform.parent);
+        // Int range with an exclusive top; example: 3 items give index 0, 1 or 2.
+        int randomNumber = Random.Range(0, SpawnableObjects.Count);
+        Instantiate(SpawnableObjects[randomNumber], this.transform.position, Quaternion.identity, this.transform.parent);
     }
 
     public void Destroy()

@@ -174,8 +174,11 @@ public class CameraController : MonoSingleton<CameraController>
             // Zoom moves smoothZoom units per second toward the target size.
             m_camera.orthographicSize = Mathf.MoveTowards( m_camera.orthographicSize, targetOrtoSize, Time.deltaTime * smoothZoom );
             // Capped at half the bound height so the view never shows beyond its top and bottom;
-            // this needs a bound.
-            m_camera.orthographicSize = Mathf.Clamp( m_camera.orthographicSize, 0f, m_bound.size.y * 0.5f );
+            // without a bound it is not capped.
+            if ( m_bound != null )
+            {
+                m_camera.orthographicSize = Mathf.Clamp( m_camera.orthographicSize, 0f, m_bound.size.y * 0.5f );
+            }
         }
     }
     #endregion
@@ -204,8 +207,11 @@ public class CameraController : MonoSingleton<CameraController>
     {
         if ( !collision.gameObject.tag.Equals( "Player" ) )
         {
-            // Only the first BoxCollider2D on this object ignores non-player collisions.
-            Physics2D.IgnoreCollision( collision.collider, GetComponent<BoxCollider2D>() );
+            // Every edge collider on this object ignores non-player collisions.
+            foreach ( var edge in colliders )
+            {
+                Physics2D.IgnoreCollision( collision.collider, edge );
+            }
         }
     }
     #endregion

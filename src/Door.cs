@@ -119,7 +119,7 @@ public class Door : MonoBehaviour
         {
             // Stops attacking while at an unlocked door, so Fire1 opens it instead; the flag is
             // not reset here on exit.
-            collision.GetComponent<PlayerCombat>().CanAttack = false;
+            Player.GetComponent<PlayerCombat>().CanAttack = false;
             if (Input.GetButtonDown("Fire1"))
             {
                 AudioController.Play("einstein door opening");
@@ -130,10 +130,10 @@ public class Door : MonoBehaviour
 
     void OnTriggerExit2D(Collider2D collision)
     {
-        // Hides the alert when any collider leaves, even one that is not the player.
-        IA.SetActive(false);
+        // Hides the alert when the player's solid collider leaves.
         if (collision.tag.Equals("Player") && !collision.isTrigger)
         {
+            IA.SetActive(false);
             IsNear = false;
         }
     }

@@ -91,10 +91,10 @@ public class EnemyChase : IEnemyState
             }
             if (!hasChaseAim)
             {
-                // The enemy aims one unit to the side of the player that it is already on, which
-                // sets it up for a side-on attack.
+                // The enemy aims half of DistanceToCombat to the side of the player that it is
+                // already on, inside combat reach, which sets it up for a side-on attack.
                 Vector3 newPosition = ChaseAim.transform.position +
-                                      new Vector3(Mathf.Sign(transform.position.x - ChaseAim.transform.position.x), 0f);
+                                      new Vector3(Mathf.Sign(transform.position.x - ChaseAim.transform.position.x) * DistanceToCombat * 0.5f, 0f);
                 Enemy.OrientationComposite = (newPosition - transform.position).normalized;
             }
         }

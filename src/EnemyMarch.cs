@@ -98,6 +98,8 @@ public class EnemyMarch : IEnemyState
     protected override void MyLeave()
     {
         MyAnimator.SetBool("IsWalking", false);
+        // A march left early also reloads the idle wait.
+        TimeCounter = TimeToTrigger;
     }
 
     private void OnCollisionStay2D(Collision2D collision)

@@ -20,14 +20,11 @@ public class EnemyMiscKissingNazi : MonoBehaviour
     public void SpawnGameObjects()
     {
         //Nazi da esquerda
-        LeftNazi.transform.localScale = new Vector3(1, 1, 1);
-        // The prefab asset's scale is changed before spawning, so every later copy of that prefab
-        // inherits the flip.
-        Instantiate(LeftNazi, LeftPosition, Quaternion.identity, transform.parent);
+        // The scale is set on the spawned copy, so the prefab itself is left as it is.
+        Instantiate(LeftNazi, LeftPosition, Quaternion.identity, transform.parent).transform.localScale = new Vector3(1, 1, 1);
 
         //Nazi da direita
-        RightNazi.transform.localScale = new Vector3(-1, 1, 1);
-        Instantiate(RightNazi, RightPosition, Quaternion.identity, transform.parent);
+        Instantiate(RightNazi, RightPosition, Quaternion.identity, transform.parent).transform.localScale = new Vector3(-1, 1, 1);
 
         //Destroi esse boneco
         Destroy(gameObject);

@@ -218,7 +218,7 @@ public class EnemySchwazernazziCombat : EnemyCombat
         if (numeroAtaques <= 2)
         {
             // numeroAtaques counts heavy attacks: after the 1st and 2nd the boss chases again, and
-            // the 3rd makes it Tired.
+            // the 3rd, or the first after it that knocks nobody down, makes it Tired.
             Debug.Log("INIMIGO AINDA ATACANDO");
 
             //Caso não tenha caído no knockdown, o inimigo volta a perseguir. Pois se ele estiver caído, ele voltará a perseguir antes da hora
@@ -231,7 +231,7 @@ public class EnemySchwazernazziCombat : EnemyCombat
             
         }
 
-        else
+        else if (!WasKnockdown)
         {
             // numeroAtaques is not reset in MyLeave, so the count carries across Combat entries
             // until RetomarFolego runs.

@@ -145,6 +145,8 @@ public class EnemyWalk : IEnemyState
     protected override void MyLeave()
     {
         MyAnimator.SetBool("IsWalking", false);
+        // A walk left early also reloads the idle wait.
+        TimeCounter = TimeToTrigger;
     }
 
     /// <summary>

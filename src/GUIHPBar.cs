@@ -42,13 +42,8 @@ public class GUIHPBar : MonoBehaviour
         // Clamped so lives below 0 or above the sprite count still pick a valid sprite.
         imgVidas.sprite = vidas[Mathf.Clamp(HealthControl.Lives, 0, vidas.Length - 1)];
 
-        // At the goal this still subtracts, so the bar wobbles by MoveSpeed around the target.
-        if (CurrentPoints < PointsGoal ) {
-            CurrentPoints += MoveSpeed;
-        }
-        else if (CurrentPoints >= PointsGoal ) {
-            CurrentPoints -= MoveSpeed;
-        }
+        // Steps by MoveSpeed and stops at the goal.
+        CurrentPoints = Mathf.MoveTowards(CurrentPoints, PointsGoal, MoveSpeed);
 
         // At 0 or below the fill is left as it was.
         if (CurrentPoints > 0) {

@@ -37,6 +37,7 @@ public class PlayerCombat : IPlayerState {
 
     private int CurrentAttackIndex;
     private float ComboTimerCount;
+    private int HeavyHitCounter;
 
     [Header("Prefabs")]
     public GameObject HitEffect;
@@ -210,15 +211,15 @@ public class PlayerCombat : IPlayerState {
     public void HeavyHit(float damage) {
         Player.Damage(damage);
 
-        ComboHitCounter += 1;
+        HeavyHitCounter += 1;
 
         if (GetComponent<PlayerHealth>().Points <= 0) {
             MyAnimator.SetTrigger("Death");
             return;
         }
 
-        if (ComboHitCounter >= ComboHitsToKnockdown) {
-            ComboHitCounter = 0;
+        if (HeavyHitCounter >= ComboHitsToKnockdown) {
+            HeavyHitCounter = 0;
 
             if (MyKnockdown != null) {
                 // Without a known attacker, the knockdown direction is taken from the player's own

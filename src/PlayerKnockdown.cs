@@ -24,7 +24,6 @@ public class PlayerKnockdown : IPlayerState {
         Player.LockMoves();
         MyAnimator.SetTrigger("WasHit");
         MyAnimator.SetTrigger("Knockback");
-        PlayAudio("Knockdown", false);
     }
 
     protected override void MyUpdate() {

@@ -152,11 +152,12 @@ public class PlayerRun : IPlayerState {
             if (Player.MoveComposite.magnitude > 0) {
                 TryBreak = false;
             }
+            else {
+                TapTimeCounter -= Time.deltaTime;
 
-            TapTimeCounter -= Time.deltaTime;
-
-            if (TapTimeCounter <= 0) {
-                Break();
+                if (TapTimeCounter <= 0) {
+                    Break();
+                }
             }
         }
     }

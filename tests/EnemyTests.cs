@@ -24,8 +24,8 @@ public class EnemyTests
     static float Points(GameObject enemy) => enemy.GetComponent<EnemyHealth>().Points;
     static T Named<T>(string name) where T : UnityEngine.Object, new() => new T { name = name };
 
-    /// <summary>The player walks right into the example's henchman, who is in Combat by then.</summary>
-    static void WalkIn() => Play.Hold(113, horizontal: 1);
+    /// <summary>The player walks right toward the example's henchman and waits; the henchman comes on and is in Combat by then.</summary>
+    static void WalkIn() { Play.Hold(90, horizontal: 1); Engine.Step(23); }
 
     static void Punch() { Play.Press("Fire1"); Engine.Step(15); }
 
@@ -150,6 +150,8 @@ public class EnemyTests
         Assert.True(X(Stage.Enemy) < 5);
         Assert.Equal(EnemyStates.Chase, enemy.State);
         Assert.Equal(2f, enemy.CurrentSpeed);
+        Engine.Step(150);
+        Assert.Equal(EnemyStates.Combat, enemy.State);
     }
 
     [Theory]
@@ -175,7 +177,7 @@ public class EnemyTests
         WalkIn();
         Assert.Equal(EnemyStates.Combat, State(Stage.Enemy));
         Engine.Step(30);
-        Assert.Equal(90f, PlayerPoints);
+        Assert.Equal(85f, PlayerPoints);
     }
 
     [Fact]
@@ -186,6 +188,17 @@ public class EnemyTests
         Engine.Step(30);
         Assert.Equal(80f, PlayerPoints);
         Assert.Equal(PlayerStates.KnockingDown, Stage.Player.GetComponent<PlayerControl>().State);
+    }
+
+    [Fact]
+    public void HitsThePlayerLandsDoNotCountTowardTheHeavyHitsThatKnockHimDown()
+    {
+        Load(() => Stage.Enemy.GetComponent<EnemyHenchmanCombat>().ComboRatio = 0);
+        WalkIn();
+        Punch();
+        Stage.Player.GetComponent<PlayerCombat>().HeavyHit(5);
+        Engine.Step();
+        Assert.NotEqual(PlayerStates.KnockingDown, Stage.Player.GetComponent<PlayerControl>().State);
     }
 
     [Theory]

@@ -45,6 +45,7 @@ public class StageRulesTests
         Travel(() =>
         {
             (door = Door(new Vector3(2, 0), 2)).IsLocked = true;
+            new GameObject("Crate", typeof(Rigidbody2D), typeof(BoxCollider2D)).transform.position = new Vector3(2, 0);
             Warp(new Vector3(6, 0), 2);
         }, () => Door(new Vector3(0.5f, 0), 2, true));
         var health = Stage.Player.GetComponent<PlayerHealth>();
@@ -219,12 +220,32 @@ public class StageRulesTests
         Assert.False(cam.IsInsideViewport(cam.transform.position + new Vector3(10, 0), Vector3.one));
     }
 
-    [Theory]
-    [InlineData(4f, 4.6f, 4f)]
-    [InlineData(8f, 5.4f, 6f)]
-    public void CameraZoomsTowardItsSizeNoTallerThanItsBound(float size, float soon, float reached)
+    /// <summary>Counts the collision contacts its object keeps.</summary>
+    class Probe : MonoBehaviour
+    {
+        public int Stays;
+        void OnCollisionStay2D(Collision2D collision) => Stays++;
+    }
+
+    [Fact]
+    public void CameraLetsAnythingButThePlayerThroughItsLeftEdge()
     {
         BossStageTests.Build(() => { });
+        var cam = CameraController.instance;
+        var crate = new GameObject("Crate", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(Probe));
+        crate.transform.position = cam.transform.position + new Vector3(cam.GetComponents<BoxCollider2D>()[1].offset.x, 0);
+        Engine.Step(3);
+        Assert.Equal(0, crate.GetComponent<Probe>().Stays);
+    }
+
+    [Theory]
+    [InlineData(4f, 4.6f, 4f, true)]
+    [InlineData(8f, 5.4f, 6f, true)]
+    [InlineData(8f, 5.4f, 8f, false)]
+    public void CameraZoomsTowardItsSizeNoTallerThanItsBound(float size, float soon, float reached, bool bound)
+    {
+        BossStageTests.Build(() => { });
+        if (!bound) CameraController.instance.m_bound = null;
         CameraController.instance.SetOrtoSize(size);
         Engine.Step(10);
         Assert.Equal(soon, CameraController.instance.camera.orthographicSize, 3);
