@@ -52,7 +52,7 @@ public class CanvasControl : MonoBehaviour
         AtivarPause();
         // The continue panel is parented to instanciador with worldPositionStays false, so it
         // keeps local UI layout.
-        painelContinueInstanciado = Instantiate(continueScreen, instanciador.GetComponent<RectTransform>().anchoredPosition, Quaternion.identity) as GameObject;
+        painelContinueInstanciado = Instantiate(continueScreen, instanciador.GetComponent<RectTransform>().anchoredPosition, Quaternion.identity);
         painelContinueInstanciado.transform.SetParent(instanciador.GetComponent<RectTransform>(), false);
     }
     public void FimDangerRoom()

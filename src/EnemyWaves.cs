@@ -33,20 +33,20 @@ public class EnemyWaves : MonoBehaviour
     //Instancia um inimigo no primeiro ponto de spawn
     public void CriarInimigoE()
     {
-        GameObject newPowerUpPickup;
+        GameObject newNazi;
         // The enemy is parented to the spawn point, so it moves with that transform.
-        newPowerUpPickup = Instantiate(nazi, spawnTransform[0].position, Quaternion.identity, spawnTransform[0]);
-        newPowerUpPickup.transform.localScale = new Vector3(1, 1, 1);
+        newNazi = Instantiate(nazi, spawnTransform[0].position, Quaternion.identity, spawnTransform[0]);
+        newNazi.transform.localScale = new Vector3(1, 1, 1);
     }
 
     //Instancia um inimigo no segundo ponto de spawn
     public void CriarInimigoD()
     {
-        GameObject newPowerUpPickup;
-        newPowerUpPickup = Instantiate(nazi, spawnTransform[1].position, Quaternion.identity, spawnTransform[1]);
+        GameObject newNazi;
+        newNazi = Instantiate(nazi, spawnTransform[1].position, Quaternion.identity, spawnTransform[1]);
         // A scale x of -1 flips the enemy to face the opposite way from the one spawned at the
         // first point.
-        newPowerUpPickup.transform.localScale = new Vector3(-1, 1, 1);
+        newNazi.transform.localScale = new Vector3(-1, 1, 1);
     }
 
     // Start is called before the first frame update

@@ -29,7 +29,7 @@ public abstract class GenericFSMachine<T, S> : MonoBehaviour where T : GenericFS
     public void AddState<U>() where U : S {
         // Each state type is added at most once; repeat calls do nothing.
         if(GetState<U>() != null) return;
-        S state = (S)System.Activator.CreateInstance<U>();
+        S state = System.Activator.CreateInstance<U>();
         // The parent is set before the state is stored, so its callbacks can reach the machine.
         state.parent = this as T;
         states.Add(state);

@@ -17,7 +17,7 @@ public class MovementController : MonoBehaviour {
 
     public void Move(Vector3 dir, float velocity) {
         // MovePosition takes 2D; the z component of dir is dropped.
-        m_rigidbody.MovePosition((Vector2)(transform.position + dir * velocity * Time.deltaTime));
+        m_rigidbody.MovePosition(transform.position + dir * velocity * Time.deltaTime);
     }
 
     public void MoveTo(Vector3 _targetPos) {

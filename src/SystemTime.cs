@@ -6,10 +6,8 @@ public static class SystemTime
     {
         get
         {
-            long ticks = DateTime.Now.Ticks;
             // Ticks are 100 ns units, so 10,000,000 ticks make one second.
-            double time = ticks * 0.0000001;
-            return time;
+            return DateTime.Now.Ticks * 0.0000001;
         }
     }
 
