@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Enemy jobs 9-16: idle life, chase, melee, hurt, groups, cinematics, spawners, sounds.</summary>
+/// <summary>Enemies: idle life, chase, melee, hurt, groups, cinematics, spawners, sounds.</summary>
 public class EnemyTests
 {
     /// <summary>A new game on the example's stage, with more of the scene built as it loads.</summary>
@@ -76,7 +76,7 @@ public class EnemyTests
         return runner;
     }
 
-    // Job 9
+    // Idle life
     [Fact]
     public void IdleEnemyTakesItsAccentAfterTimeToTriggerAndGoesBack()
     {
@@ -137,7 +137,7 @@ public class EnemyTests
         Assert.True(X(Stage.Enemy) > near + 0.5f);
     }
 
-    // Job 10
+    // Chase
     [Fact]
     public void SpottedPlayerIsChasedRunningWhenFarAndWalkingWhenNear()
     {
@@ -169,7 +169,7 @@ public class EnemyTests
         Assert.Equal(EnemyStates.Chase, State(runner));
     }
 
-    // Job 11
+    // Melee
     [Fact]
     public void HenchmanInReachPunchesThePlayer()
     {
@@ -212,7 +212,7 @@ public class EnemyTests
         Assert.Equal(EnemyStates.Chase, State(Stage.Enemy));
     }
 
-    // Job 12
+    // Hurt, knockdown, death
     [Fact]
     public void HitsLowerPointsAComboKnocksDownAndTheEnemyStandsUpToChase()
     {
@@ -253,7 +253,7 @@ public class EnemyTests
         Assert.True(Stage.Enemy == null);
     }
 
-    // Job 13
+    // Group fights
     [Fact]
     public void GroupSendsCombatGroupSizeMembersAndReplacesOneWhoDrops()
     {
@@ -293,7 +293,7 @@ public class EnemyTests
         Assert.Equal(size, Fighting(members));
     }
 
-    // Job 14
+    // Cinematic moves and taunt
     [Fact]
     public void CinematicTriggerSendsEnemiesToTheirPointsAndThePortalSpawnPlays()
     {
@@ -342,7 +342,7 @@ public class EnemyTests
         Assert.Equal(EnemyStates.Chase, State(Stage.Enemy));
     }
 
-    // Job 15
+    // Spawners
     [Fact]
     public void ZSpawnsACopyOfThePrefabInsideTheArea()
     {
@@ -460,7 +460,7 @@ public class EnemyTests
         Assert.Single(Children(room));
     }
 
-    // Job 16
+    // Sounds
     [Fact]
     public void StatesSoundsReachTheAudioSourceByName()
     {

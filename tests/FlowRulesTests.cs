@@ -6,12 +6,12 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-/// <summary>Jobs 27-30: cutscenes and event triggers, danger room, bug catcher, shared helpers.</summary>
+/// <summary>Cutscenes and event triggers, danger room, bug catcher, shared helpers.</summary>
 public class FlowRulesTests
 {
     static PlayerControl Player => Stage.Player.GetComponent<PlayerControl>();
 
-    // Job 27
+    // Cutscenes and event triggers
     [Fact]
     public void LilPhillipHoldsThePlayerTauntsRunsAndIsRemovedWhenHeFinishes()
     {
@@ -148,7 +148,7 @@ public class FlowRulesTests
         Assert.Equal(times, fired);
     }
 
-    // Job 28
+    // Danger room
     [Fact]
     public void DangerRoomCountsEachKillAndTheEndShowsTheCountAndATrivia()
     {
@@ -190,7 +190,7 @@ public class FlowRulesTests
         Assert.Contains(room.triviaText.text, room.trivia);
     }
 
-    // Job 29
+    // Bug catcher
     [Fact]
     public void BugCatcherSwapsForItsIconAndRestartsTheSceneItStartedIn()
     {
@@ -221,7 +221,7 @@ public class FlowRulesTests
         Assert.True(bug.z3BugCatcher.activeSelf);
     }
 
-    // Job 30
+    // Shared helpers
     public class Machine : GenericFSMachine<Machine, Machine.State>
     {
         public List<string> log = new List<string>();

@@ -21,7 +21,7 @@ public static class Scenes
     }
 }
 
-/// <summary>Jobs 24-26: HUD, pause, menus.</summary>
+/// <summary>HUD, pause, menus.</summary>
 public class InterfaceTests
 {
     /// <summary>A menu scene: its Game Master and the MenuCall object with the player selection's parts.</summary>
@@ -65,7 +65,7 @@ public class InterfaceTests
         return output.ToString();
     }
 
-    // Job 24
+    // HUD
     [Fact]
     public void HPBarAndLivesFollowThePlayerAndPunchesCountTheCombo()
     {
@@ -170,7 +170,7 @@ public class InterfaceTests
         Assert.False(parent.activeSelf);
     }
 
-    // Job 25
+    // Pause
     [Fact]
     public void PauseStopsTimeAndShowsThePauseScreenAgainResumes()
     {
@@ -213,7 +213,7 @@ public class InterfaceTests
         Assert.Equal("Home", Active);
     }
 
-    // Job 26
+    // Menus
     [Fact]
     public void MenusLeadFromTheTitleThroughTheSelectionsToEinsteinRoom()
     {

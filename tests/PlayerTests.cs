@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Player jobs 1-8, each from the example's stage through the player's own classes.</summary>
+/// <summary>The player, each part from the example's stage through the player's own classes.</summary>
 public class PlayerTests
 {
     static GameObject P => Stage.Player;
@@ -25,7 +25,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job1_WalkMovesAndTurns_IdleGetsBored_TauntPlays()
+    public void WalkMovesAndTurns_IdleGetsBored_TauntPlays()
     {
         StageWithEnemyAt(null);
         Steer(1, 5);
@@ -49,7 +49,7 @@ public class PlayerTests
     [Theory]
     [InlineData(10, false)]
     [InlineData(40, true)]
-    public void Job2_TwoTapsRunAtRunSpeed_LettingGoStops(int frames, bool skids)
+    public void TwoTapsRunAtRunSpeed_LettingGoStops(int frames, bool skids)
     {
         StageWithEnemyAt(null);
         Steer(1, 1); Steer(0, 2); Steer(1, 5);
@@ -66,7 +66,7 @@ public class PlayerTests
     [InlineData(2, 1, PlayerStates.Running)]
     [InlineData(30, 1, PlayerStates.Walking)]
     [InlineData(2, -1, PlayerStates.Walking)]
-    public void Job2_RunNeedsASecondTapTheSameWayWithinTimeBetweenTaps(int gap, int second, PlayerStates expected)
+    public void RunNeedsASecondTapTheSameWayWithinTimeBetweenTaps(int gap, int second, PlayerStates expected)
     {
         StageWithEnemyAt(null);
         Steer(1, 1); Steer(0, gap); Steer(second, 5);
@@ -77,7 +77,7 @@ public class PlayerTests
     [InlineData(0, PlayerStates.Idle)]
     [InlineData(1, PlayerStates.Walking)]
     [InlineData(2, PlayerStates.Running)]
-    public void Job3_JumpLeavesTheGroundAndLandReturns(int start, PlayerStates from)
+    public void JumpLeavesTheGroundAndLandReturns(int start, PlayerStates from)
     {
         StageWithEnemyAt(null);
         if (start == 2) { Steer(1, 1); Steer(0, 2); }
@@ -96,7 +96,7 @@ public class PlayerTests
     [Theory]
     [InlineData(0f, PlayerStates.KnockingDown)]
     [InlineData(0.8f, PlayerStates.Jumping)]
-    public void Job3_AnEnemyAttackInTheAirKnocksDownInItsLaneOnly(float lane, PlayerStates expected)
+    public void AnEnemyAttackInTheAirKnocksDownInItsLaneOnly(float lane, PlayerStates expected)
     {
         StageWithEnemyAt(null);
         Play.Press("Jump");
@@ -113,7 +113,7 @@ public class PlayerTests
     [Theory]
     [InlineData(12, true)]
     [InlineData(60, false)]
-    public void Job4_ComboHitsTheEnemyFillsTheHudAndTheLastMoveInTimeKnocksDown(int gap, bool knocksDown)
+    public void ComboHitsTheEnemyFillsTheHudAndTheLastMoveInTimeKnocksDown(int gap, bool knocksDown)
     {
         StageWithEnemyAt(1.5f);
         var combat = Get<PlayerCombat>();
@@ -133,7 +133,7 @@ public class PlayerTests
     [Theory]
     [InlineData(true, AttackStates.Speed, PlayerStates.Walking)]
     [InlineData(false, AttackStates.Air, PlayerStates.Idle)]
-    public void Job4_FireWhileRunningBodySlams_InTheAirKicks(bool running, AttackStates attack, PlayerStates after)
+    public void FireWhileRunningBodySlams_InTheAirKicks(bool running, AttackStates attack, PlayerStates after)
     {
         StageWithEnemyAt(running ? 2.5f : 1.5f);
         var combat = Get<PlayerCombat>();
@@ -151,7 +151,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job4_FacingLeftTheHitBoxLandsOnTheLeft()
+    public void FacingLeftTheHitBoxLandsOnTheLeft()
     {
         StageWithEnemyAt(null);
         Steer(-1, 3);
@@ -162,7 +162,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job5_FullBarSpecialDrainsDashesAndHits_NotFullDoesNothing()
+    public void FullBarSpecialDrainsDashesAndHits_NotFullDoesNothing()
     {
         StageWithEnemyAt(3f);
         var special = Get<PlayerSpecialTwo>();
@@ -184,7 +184,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job5_TheDashStopsAtAWall()
+    public void TheDashStopsAtAWall()
     {
         StageWithEnemyAt(null);
         new GameObject("Wall", typeof(BoxCollider2D)) { tag = "Walls" }.transform.position = new Vector3(1.5f, 0);
@@ -196,7 +196,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job6_EnemyPunchTurnsAndHurtsThePlayer()
+    public void EnemyPunchTurnsAndHurtsThePlayer()
     {
         StageWithEnemyAt(-0.4f);
         Stage.Enemy.GetComponent<EnemyHenchmanCombat>().ComboRatio = 0;
@@ -211,7 +211,7 @@ public class PlayerTests
     [Theory]
     [InlineData(5, PlayerStates.KnockingDown)]
     [InlineData(60, PlayerStates.Death)]
-    public void Job6_EverySecondHeavyHitKnocksDown_StandingUpUnlocks(float damage, PlayerStates second)
+    public void EverySecondHeavyHitKnocksDown_StandingUpUnlocks(float damage, PlayerStates second)
     {
         StageWithEnemyAt(null);
         var combat = Get<PlayerCombat>();
@@ -231,7 +231,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job7_HealthSavedFacesFollowItemHealsAndValuesCarryAcrossLoads()
+    public void HealthSavedFacesFollowItemHealsAndValuesCarryAcrossLoads()
     {
         StageWithEnemyAt(null);
         var health = Get<PlayerHealth>();
@@ -257,7 +257,7 @@ public class PlayerTests
     [InlineData(35, "einsteinface2")]
     [InlineData(55, "einsteinface3")]
     [InlineData(80, "einsteinface0")]
-    public void Job7_TheFaceFollowsThePointsAndStaysBelowThirty(float damage, string face)
+    public void TheFaceFollowsThePointsAndStaysBelowThirty(float damage, string face)
     {
         StageWithEnemyAt(null);
         Get<PlayerControl>().Damage(damage);
@@ -265,7 +265,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job8_DeathWithLivesRespawnsAtTheRespawnPoint()
+    public void DeathWithLivesRespawnsAtTheRespawnPoint()
     {
         StageWithEnemyAt(null);
         GameObject.FindGameObjectWithTag("Respawn").transform.position = new Vector3(5, 0);
@@ -298,7 +298,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job8_ContinueGivesBackLivesAndPointsAndResumes()
+    public void ContinueGivesBackLivesAndPointsAndResumes()
     {
         var screen = LastLifeLost();
         screen.Continue();
@@ -312,7 +312,7 @@ public class PlayerTests
     }
 
     [Fact]
-    public void Job8_GameOverFadesToGameOverThenTitle()
+    public void GameOverFadesToGameOverThenTitle()
     {
         LastLifeLost().GameOver();
         Engine.Step(51);
